@@ -41,7 +41,7 @@ namespace QuadaBex
                 novaVersao = "6.0";
                 try
                 {
-                    FileVersionInfo exeV = FileVersionInfo.GetVersionInfo(pastaExe + "\\evoldx.exe");
+                    FileVersionInfo exeV = FileVersionInfo.GetVersionInfo(pastaExe + "/evoldx.exe");
                     if(exeV.FileMajorPart == 6)
                     {
                         novaVersao = "6.0";
@@ -121,9 +121,9 @@ namespace QuadaBex
 
             try
             {
-                if(File.Exists(pastaExe+"\\eVolDx45.exe"))
+                if(File.Exists(pastaExe+"/eVolDx45.exe"))
                 {
-                    File.Copy(pastaExe + "\\eVolDx.exe", pastaExe + "\\eVolDx45.exe");
+                    File.Copy(pastaExe + "/eVolDx.exe", pastaExe + "/eVolDx45.exe");
                 }
             }
             catch (Exception)
@@ -205,13 +205,13 @@ namespace QuadaBex
                 if (MessageBox.Show("Registrar o serviço de atualização automática?\n é importante registrar", appName, MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     DorvaRia.AtualizaFX.atualizarFotonX27();
-                    Process.Start(@"c:\torteza\fotonx27.exe", "/register");
+                    Process.Start(@"c:/torteza/FotonX27.exe", "/register");
                     Application.Exit();
                 }
             }
             else if (MessageBox.Show("Open " + appName + "?", appName, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                Process.Start(pastaExe + "\\" + appName + ".exe");
+                Process.Start(pastaExe + "/" + appName + ".exe");
                 Application.Exit();
             }
         }
@@ -689,7 +689,7 @@ namespace QuadaBex
                     foreach (string f in Directory.GetFiles(fr.pasta, "*.*"))
                     {
                         string ftemp = System.IO.Path.GetFileName(f);
-                        File.Copy(f, pastaExe + "\\" + ftemp, true);
+                        File.Copy(f, pastaExe + "/" + ftemp, true);
                     }
                     MessageBox.Show("Version of folder " + fr.pasta + " restored");
 

@@ -24,7 +24,7 @@ namespace QuadaBex
             InitializeComponent();
             pastaExe = qualPasta;
             pasta = "";
-            foreach (string sDir in Directory.GetDirectories(qualPasta, "bk*"))
+            foreach (string sDir in Directory.GetDirectories(qualPasta, "BK*"))
             {
                 try
                 {
@@ -33,7 +33,7 @@ namespace QuadaBex
                     int nInicio = sDir.LastIndexOf("BK");
                     DateTime dd = DateTime.ParseExact(sDir.Substring(nInicio + 3), "dd-MM-yyyy_HH-mm-ss", null);
                     t[1] = dd;
-                    string arqV = sDir + "\\"+app + ".exe";
+                    string arqV = sDir + "/"+app + ".exe";
 
                     if (File.Exists(arqV))
                     {

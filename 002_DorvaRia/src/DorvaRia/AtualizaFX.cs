@@ -382,7 +382,7 @@ namespace DorvaRia
             try
             {
                 WebClient client = new WebClient();
-                QuadaBex.IniFile iniCefx = new QuadaBex.IniFile(@"c:\inetpub\fotonweb\servico.ini");
+                QuadaBex.IniFile iniCefx = new QuadaBex.IniFile(@"c:/inetpub/fotonweb/servico.ini");
                 try
                 {
                     double versaoAtual = iniCefx.LerDuplo("Config", "Versao", 1D);
@@ -407,7 +407,7 @@ namespace DorvaRia
             catch (Exception)
             {
             }
-            atualizarWebSite(@"c:\inetpub\fotonweb", "fw");
+            atualizarWebSite(@"c:/inetpub/fotonweb", "fw");
         }
 
         public static void disparaSMS()
@@ -416,7 +416,7 @@ namespace DorvaRia
 
         public static void atualizarServerOdonto()
         {
-            atualizarWebSite(@"c:\inetpub\serverodonto", "so");
+            atualizarWebSite(@"c:/inetpub/serverodonto", "so");
         }
         public static bool verificaAtualizacaoObrigatoria(string app, string pastaApp)
         {
@@ -451,17 +451,17 @@ namespace DorvaRia
         {
             if (Directory.Exists(pastaApp))
             {
-                QuadaBex.IniFile iniCefx = new QuadaBex.IniFile(pastaApp + @"\servico.ini");
+                QuadaBex.IniFile iniCefx = new QuadaBex.IniFile(pastaApp + @"/servico.ini");
                 if ((iniCefx.LerString("Config", "ForceUpdate", "N") == "S") || verificaAtualizacaoObrigatoria(app, pastaApp))
                 {
                     try
                     {
-                        Baixador baixador = new Baixador(app, true, pastaApp + @"\");
+                        Baixador baixador = new Baixador(app, true, pastaApp + @"/");
                         foreach (DMP.ArquivosWeb atualizar in baixador.lista)
                         {
                             if (atualizar.PrecisaAtualizar && (!atualizar.Nome.ToLower().Contains("servico.ini")))
                             {
-                                baixador.baixar(atualizar, pastaApp + @"\");
+                                baixador.baixar(atualizar, pastaApp + @"/");
                             }
                         }
                         iniCefx.salvaDataHoraBrasil("Config", "UltimaAtualizacao", DateTime.Now);
@@ -519,7 +519,7 @@ namespace DorvaRia
                     try
                     {
                         bool flag = false;
-                        string str = File.ReadAllText(@"c:\inetpub\serverodonto\web.config");
+                        string str = File.ReadAllText(@"c:/inetpub/serverodonto/web.config");
                         if (str.Contains("USUARIO_PLACEHOLDER"))
                         {
                             str = str.Replace("USUARIO_PLACEHOLDER", "");
@@ -542,7 +542,7 @@ namespace DorvaRia
                         }
                         if (flag)
                         {
-                            File.WriteAllText(@"c:\inetpub\serverodonto\web.config", str);
+                            File.WriteAllText(@"c:/inetpub/serverodonto/web.config", str);
                         }
                     }
                     catch (Exception)
@@ -556,13 +556,13 @@ namespace DorvaRia
 
         public static void atualizarFotonX27()
         {
-            string f = @"c:\torteza\FotonX27.exe";
+            string f = @"c:/torteza/FotonX27.exe";
             if (!File.Exists(f))
             {
                 baixar27(f);
                 return;
             }
-            FileInfo fileInfo = new FileInfo("c:\\torteza\\FotonX27.exe");
+            FileInfo fileInfo = new FileInfo("c:/torteza/FotonX27.exe");
             if (fileInfo.LastWriteTime < DateTime.Now.AddDays(-15))
             {
                 baixar27(f);
@@ -583,15 +583,15 @@ namespace DorvaRia
 
         public static void atualizaWebConfig()
         {
-            string arqPrincipal = File.ReadAllText(@"c:\inetpub\fotonweb\web.config");
-            string texto = File.ReadAllText(@"c:\inetpub\fotonweb\web.config.exemplo");
+            string arqPrincipal = File.ReadAllText(@"c:/inetpub/fotonweb/web.config");
+            string texto = File.ReadAllText(@"c:/inetpub/fotonweb/web.config.exemplo");
 
             string top = texto.Substring(0, (texto.IndexOf("<appsettings>", StringComparison.OrdinalIgnoreCase) - 1));
             int ini = arqPrincipal.IndexOf("<appsettings>", StringComparison.OrdinalIgnoreCase);
             int fim = arqPrincipal.IndexOf("</appsettings>", StringComparison.OrdinalIgnoreCase);
             string app = arqPrincipal.Substring(ini, fim - ini);
             string end = texto.Substring(texto.IndexOf("</appsettings>", StringComparison.OrdinalIgnoreCase));
-            File.WriteAllText(@"c:\inetpub\fotonweb\web.config", (top + app) + end);
+            File.WriteAllText(@"c:/inetpub/fotonweb/web.config", (top + app) + end);
         }
     }
 }
