@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Microsoft.CSharp;
 using Xunit;
 
@@ -70,6 +72,25 @@ namespace QuadaBex.Tests
         protected static object Campo(object objeto, string nome)
         {
             return objeto.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objeto);
+        }
+
+        // fecha as janelas modais (MessageBox, ShowDialog) que a ação abrir e devolve o tipo e o título de cada uma
+        protected static List<string> FecharJanelas(Action acao)
+        {
+            List<string> janelas = new List<string>();
+            Timer timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form janela in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    janelas.Add(janela.GetType().Name + ": " + janela.Text);
+                    janela.Close();
+                }
+            };
+            timer.Start();
+            acao();
+            timer.Stop();
+            return janelas;
         }
 
         protected static void Clicar(object objeto, string metodo)
