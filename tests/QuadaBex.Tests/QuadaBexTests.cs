@@ -28,7 +28,7 @@ namespace QuadaBex.Tests
         }
 
         [Fact]
-        public void BaixarInstalaOQueMudouGuardaOSubstituidoEmBKEDescompactaOZip()
+        public void AtualizarInstalaOQueMudouGuardaOSubstituidoEmBKDescompactaEBaixaDadosERuntime()
         {
             Exe("evoldx/evoldx.exe", "6.0.0.0");
             Exe("evoldx/igual.dll", "6.0.0.0");
@@ -41,15 +41,20 @@ namespace QuadaBex.Tests
                 zip.Save(Path.Combine(dados, "evoldx/6.0/modelos.zip"));
             }
 
+            Escrever(Path.Combine(dados, "evoldx/dados/exemplo.dcm"), "exame");
+            Escrever(Path.Combine(dados, "evol-runtime/runtime.txt"), "runtime");
+
             frmAtualizar form = new frmAtualizar("evoldx", false, Path.Combine(pasta, "evoldx"));
-            form.baixar();
+            ((CheckBox)Campo(form, "chkDados")).Checked = true;
+            Assert.Equal(new[] { "MessageBoxForm: evoldx" }, FecharJanelas(() => Clicar(form, "btnAtualizar_Click")));
 
             Assert.Equal("6.0.1.3", Versao("evoldx/evoldx.exe"));
             string bk = Directory.GetDirectories("evoldx", "BK_*").Single();
             Assert.Equal("6.0.0.0", Versao(Path.Combine(bk, "evoldx.exe")));
             Assert.False(File.Exists(Path.Combine(bk, "igual.dll")));
             Assert.Equal("modelo", File.ReadAllText("evoldx/exames/modelo.txt"));
-            Assert.Equal("Finished!", ((Label)Campo(form, "lblMensagem")).Text);
+            Assert.Equal("exame", File.ReadAllText("c:/torteza/3d/exemplo.dcm"));
+            Assert.Equal("runtime", File.ReadAllText("evoldx/runtime.txt"));
         }
 
         [Fact]
