@@ -65,8 +65,7 @@ namespace QuadaBex.Tests
 
         protected static string Versao(string arquivo)
         {
-            FileVersionInfo v = FileVersionInfo.GetVersionInfo(arquivo);
-            return v.FileMajorPart + "." + v.FileMinorPart + "." + v.FileBuildPart + "." + v.FilePrivatePart;
+            return DorvaRia.AtualizaFX.versaoToStringSF(FileVersionInfo.GetVersionInfo(arquivo));
         }
 
         protected static object Campo(object objeto, string nome)
