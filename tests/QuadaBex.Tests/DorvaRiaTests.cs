@@ -66,13 +66,13 @@ namespace QuadaBex.Tests
             Escrever(Path.Combine(dados, "validar.aspx"), "AtualizarAPP;dsd;" + Path.Combine(pasta, "destino"));
             Directory.CreateDirectory("destino");
             Exe("c:/torteza/evoldx/bin/evoldx.exe", "5.0.1.2");
-            Exe(Path.Combine(dados, "evoldx/evoldx.exe"), "6.0.1.3");
+            Exe(Path.Combine(dados, "evoldx/bin/evoldx.exe"), "6.0.1.3");
 
             AtualizaFX.registrarLog(55, "1.0.0.0-1.0.0.0");
 
             Assert.Contains("validar.aspx", Log());
             Assert.Contains("Clinica Centro", Log());
-            Assert.Equal("3.0.0.0", Versao("destino/bin/dsd.exe"));
+            Assert.Equal("3.0.0.0", Versao("destino/dsd.exe"));
             Assert.Equal("6.0.1.3", Versao("c:/torteza/evoldx/bin/evoldx.exe"));
             Assert.True(File.Exists("c:/torteza/evoldx50.fix"));
         }

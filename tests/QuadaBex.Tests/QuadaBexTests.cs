@@ -103,7 +103,7 @@ namespace QuadaBex.Tests
         public void WaitEsperaOFotonXFecharAtualizaETermina()
         {
             CopiarPrograma();
-            Exe(Path.Combine(dados, "fotonx/cefx/cefx.exe"), "4.9.0.0");
+            Exe(Path.Combine(dados, "fotonx/torteza/cefx/cefx.exe"), "4.9.0.0");
             File.Copy("/bin/sleep", "cefx");
             Process cefx = Process.Start(Path.Combine(pasta, "cefx"), "60");
             Process quadabex = Rodar("/wait");

@@ -35,10 +35,12 @@ namespace DorvaRia
             {
                 DMP.ArquivosWeb arquivo = new DMP.ArquivosWeb();
                 arquivo.Nome = dr[0]?.ToString() ?? "";
+                if (caminho(arquivo.Nome) == null)
+                    continue;
                 arquivo.Data = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", null);
                 arquivo.Subpasta = dr[4]?.ToString() ?? "";
                 arquivo.PrecisaAtualizar = true;
-                string dest = pasta + arquivo.Nome.Replace(".deploy", "");
+                string dest = pasta + caminho(arquivo.Nome).Replace(".deploy", "");
                 if (verificar && File.Exists(dest))
                 {
                     try
@@ -57,7 +59,7 @@ namespace DorvaRia
 
         public void baixar(DMP.ArquivosWeb arquivo, string pasta)
         {
-            string dest = pasta + arquivo.Nome.Replace(".deploy", "");
+            string dest = pasta + caminho(arquivo.Nome).Replace(".deploy", "");
             Directory.CreateDirectory(Path.GetDirectoryName(dest));
             WebClient wc = new WebClient();
             if (app == "fw" || app == "so")
@@ -69,6 +71,18 @@ namespace DorvaRia
                 wc.DownloadFile(site + app + arquivo.Subpasta + arquivo.Nome, dest);
             }
             File.SetLastWriteTime(dest, arquivo.Data);
+        }
+
+        /// <summary>
+        /// destino do arquivo na pasta, como o frmAtualizar lê a lista: fw e so o nome inteiro, os outros apps
+        /// o nome sem a primeira pasta (/raiz/caminho); null para um nome fora de uma pasta
+        /// </summary>
+        string caminho(string nome)
+        {
+            if (app == "fw" || app == "so")
+                return nome;
+            int barra = nome.IndexOf('/', 1);
+            return barra < 0 ? null : nome.Substring(barra);
         }
 
         /// <summary>
