@@ -35,12 +35,12 @@ namespace DorvaRia
             {
                 DMP.ArquivosWeb arquivo = new DMP.ArquivosWeb();
                 arquivo.Nome = dr[0]?.ToString() ?? "";
-                if (caminho(arquivo.Nome) == null)
+                string dest = destino(pasta, arquivo.Nome);
+                if (dest == null)
                     continue;
                 arquivo.Data = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", null);
                 arquivo.Subpasta = dr[4]?.ToString() ?? "";
                 arquivo.PrecisaAtualizar = true;
-                string dest = pasta + caminho(arquivo.Nome).Replace(".deploy", "");
                 if (verificar && File.Exists(dest))
                 {
                     try
@@ -59,7 +59,7 @@ namespace DorvaRia
 
         public void baixar(DMP.ArquivosWeb arquivo, string pasta)
         {
-            string dest = pasta + caminho(arquivo.Nome).Replace(".deploy", "");
+            string dest = destino(pasta, arquivo.Nome);
             Directory.CreateDirectory(Path.GetDirectoryName(dest));
             WebClient wc = new WebClient();
             if (app == "fw" || app == "so")
@@ -77,12 +77,10 @@ namespace DorvaRia
         /// destino do arquivo na pasta, como o frmAtualizar lê a lista: fw e so o nome inteiro, os outros apps
         /// o nome sem a primeira pasta (/raiz/caminho); null para um nome fora de uma pasta
         /// </summary>
-        string caminho(string nome)
+        string destino(string pasta, string nome)
         {
-            if (app == "fw" || app == "so")
-                return nome;
-            int barra = nome.IndexOf('/', 1);
-            return barra < 0 ? null : nome.Substring(barra);
+            int barra = (app == "fw" || app == "so") ? 0 : nome.IndexOf('/', 1);
+            return barra < 0 ? null : pasta + nome.Substring(barra).Replace(".deploy", "");
         }
 
         /// <summary>
