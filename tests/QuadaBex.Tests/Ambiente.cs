@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Linq;
@@ -90,6 +91,21 @@ namespace QuadaBex.Tests
             acao();
             timer.Stop();
             return janelas;
+        }
+
+        // roda a ação com a cultura pedida na thread do teste, que é a da interface
+        protected static void NaCultura(string cultura, Action acao)
+        {
+            CultureInfo anterior = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo(cultura);
+            try
+            {
+                acao();
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = anterior;
+            }
         }
 
         protected static void Clicar(object objeto, string metodo)

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Text;
 using DorvaRia;
@@ -67,13 +68,22 @@ namespace QuadaBex.Tests
             Directory.CreateDirectory("destino");
             Exe("c:/torteza/evoldx/bin/evoldx.exe", "5.0.1.2");
             Exe(Path.Combine(dados, "evoldx/bin/evoldx.exe"), "6.0.1.3");
+            Exe("c:/inetpub/fotonweb/bin/FotonWeb.dll", "1.0.6549.30000");
+            Exe(Path.Combine(dados, "fw/bin/FotonWeb.dll"), "1.0.6550.21300");
 
-            AtualizaFX.registrarLog(55, "1.0.0.0-1.0.0.0");
+            NaCultura("ar-SA", () => AtualizaFX.registrarLog(55, "1.0.0.0-1.0.0.0"));
 
             Assert.Contains("validar.aspx", Log());
             Assert.Contains("Clinica Centro", Log());
             Assert.Equal("3.0.0.0", Versao("destino/dsd.exe"));
             Assert.Equal("6.0.1.3", Versao("c:/torteza/evoldx/bin/evoldx.exe"));
+            Assert.True(File.Exists("c:/torteza/evoldx50.fix"));
+            Assert.Equal("1.0.6550.21300", Versao("c:/inetpub/fotonweb/bin/FotonWeb.dll"));
+
+            // sem servidor o registro não derruba quem chama e as verificações seguem
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            File.Delete("c:/torteza/evoldx50.fix");
+            AtualizaFX.registrarLog(55, "1.0.0.0-1.0.0.0");
             Assert.True(File.Exists("c:/torteza/evoldx50.fix"));
         }
 

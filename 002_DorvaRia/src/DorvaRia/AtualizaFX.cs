@@ -108,20 +108,26 @@ namespace DorvaRia
             {
             }
             ret = "";
-            using (WebClient client = new WebClient())
+            try
             {
-                NameValueCollection parameters = new NameValueCollection();
-                parameters.Add("maquinaSerial", serialMaquina(""));
-                parameters.Add("r", "post");
-                parameters.Add("lg", Environment.MachineName + "-" + Environment.UserName + " " + clinica);
-                parameters.Add("md", versao + ".n " + getAssemblyDirectory().Replace(":", "").Replace(@"\", "_").Replace(@"/", "_"));
-                parameters.Add("s", sistema + "");
-                parameters.Add("sai", "1");
-                parameters.Add("dt", String.Format(@"{0:dd-MM-yyyy}", DateTime.Now));
-                parameters.Add("sv", sistema + DateTime.Now.Day + "");
-                parameters.Add("uid", UUIDMaquinaComHD(""));
-                byte[] responseBytes = client.UploadValues("http://portal.example/cli/p/validar.aspx", parameters);
-                ret = Encoding.UTF8.GetString(responseBytes);
+                using (WebClient client = new WebClient())
+                {
+                    NameValueCollection parameters = new NameValueCollection();
+                    parameters.Add("maquinaSerial", serialMaquina(""));
+                    parameters.Add("r", "post");
+                    parameters.Add("lg", Environment.MachineName + "-" + Environment.UserName + " " + clinica);
+                    parameters.Add("md", versao + ".n " + getAssemblyDirectory().Replace(":", "").Replace(@"\", "_").Replace(@"/", "_"));
+                    parameters.Add("s", sistema + "");
+                    parameters.Add("sai", "1");
+                    parameters.Add("dt", String.Format(@"{0:dd-MM-yyyy}", DateTime.Now));
+                    parameters.Add("sv", sistema + DateTime.Now.Day + "");
+                    parameters.Add("uid", UUIDMaquinaComHD(""));
+                    byte[] responseBytes = client.UploadValues("http://portal.example/cli/p/validar.aspx", parameters);
+                    ret = Encoding.UTF8.GetString(responseBytes);
+                }
+            }
+            catch (Exception)
+            {
             }
             if (ret.StartsWith("AtualizarAPP"))
             {
@@ -214,7 +220,7 @@ namespace DorvaRia
                         }
                         if (!resteAtualizar)
                         {
-                            resteAtualizar = (((versionInfo.FileMajorPart == versaoMajor) && (versionInfo.FileMinorPart == versaoMinor)) && (versionInfo.FileBuildPart == construida)) && (versionInfo.FilePrivatePart <= privada);
+                            resteAtualizar = ((versionInfo.FileMajorPart == versaoMajor) && (versionInfo.FileMinorPart == versaoMinor)) && ((versionInfo.FileBuildPart < construida) || ((versionInfo.FileBuildPart == construida) && (versionInfo.FilePrivatePart <= privada)));
                         }
                         if ((caminhoexe.ToLower().Contains(@"cefx.exe") & resteAtualizar) && ((versionInfo.FileMajorPart != 4) || (versionInfo.FileMinorPart != 8)))
                         {
@@ -386,7 +392,7 @@ namespace DorvaRia
                 try
                 {
                     double versaoAtual = iniCefx.LerDuplo("Config", "Versao", 1D);
-                    double versaoNova = Convert.ToDouble(client.DownloadString(@"http://downloads.example/install/fotonwebwf/versaofw.txt?x=" + DateTime.Now.ToString("HHmmss")).Replace(".", ","));
+                    double versaoNova = Convert.ToDouble(client.DownloadString(@"http://downloads.example/install/fotonwebwf/versaofw.txt?x=" + DateTime.Now.ToString("HHmmss")).Replace(".", ","), new System.Globalization.CultureInfo("pt-BR"));
                     if (versaoNova > versaoAtual)
                     {
                         iniCefx.SalvaString("Config", "ForceUpdate", "S");
@@ -508,7 +514,8 @@ namespace DorvaRia
                             }
                             else
                             {
-                                minDate = minDate.AddDays(1.0);
+                                while (minDate < DateTime.Now)
+                                    minDate = minDate.AddDays(1.0);
                             }
                             iniCefx.salvaDataHoraBrasil("Config", "ProximaSMS", minDate);
                         }

@@ -38,7 +38,7 @@ namespace DorvaRia
                 string dest = destino(pasta, arquivo.Nome);
                 if (dest == null)
                     continue;
-                arquivo.Data = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", null);
+                arquivo.Data = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
                 arquivo.Subpasta = dr[4]?.ToString() ?? "";
                 arquivo.PrecisaAtualizar = true;
                 if (verificar && File.Exists(dest))
