@@ -20,7 +20,6 @@ namespace QuadaBex
             try
             {
                 string sarq = Path.GetDirectoryName(Application.ExecutablePath) + "/DorvaRia.dll";
-                if (System.IO.File.Exists(sarq))
                 {
                     string sargq = Path.GetDirectoryName(Application.ExecutablePath) + "/Ionic.Utils.Zip.dll";
 
@@ -79,7 +78,7 @@ namespace QuadaBex
                 try
                 {
                     WebClient wc1 = new WebClient();
-                    wc1.DownloadString("http://min.vendor.example/install/errorlog.aspx?s=" + (55).ToString() + "&ex=" + er3.ToString() + "\r\n" + Environment.MachineName);
+                    wc1.DownloadString("http://min.vendor.example/install/errorlog.aspx?s=" + (55).ToString() + "&ex=" + Uri.EscapeDataString(er3.ToString() + "\r\n" + Environment.MachineName));
                                         
                 }
                 catch (Exception er311) { }

@@ -123,7 +123,7 @@ namespace QuadaBex
             {
                 if(File.Exists(pastaExe+"/eVolDx45.exe"))
                 {
-                    File.Copy(pastaExe + "/eVolDx.exe", pastaExe + "/eVolDx45.exe");
+                    File.Copy(pastaExe + "/eVolDx.exe", pastaExe + "/eVolDx45.exe", true);
                 }
             }
             catch (Exception)
@@ -199,6 +199,7 @@ namespace QuadaBex
             {
                 lblMensagem.Text = ex.Message;
             }
+            btnAtualizar.Enabled = true;
             if(!silencio)
             if (appName.ToLower()=="so" || appName.ToLower() == "fw" || appName.ToLower() == "serverodonto")
             {
@@ -300,7 +301,7 @@ namespace QuadaBex
                     string dest = pasta + caminho.Replace(".deploy", "");
                     if (!dentroDaPasta(pasta, dest))
                         continue;
-                    DateTime dtCriadoao = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", null);
+                    DateTime dtCriadoao = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         if (File.Exists(dest))
@@ -348,6 +349,7 @@ namespace QuadaBex
                 try
                 {
                     String fName = dr[0]?.ToString() ?? "";
+                    subpasta = dr[4]?.ToString() ?? "";
                     if (!fName.StartsWith(raiz))
                         continue;
 
@@ -368,7 +370,7 @@ namespace QuadaBex
                     if (!dentroDaPasta(pasta, dest) || !dentroDaPasta(downloadTemp, dest2))
                         continue;
                     Directory.CreateDirectory(pasta + Path.GetDirectoryName(caminho));
-                    DateTime dtCriadoao = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", null);
+                    DateTime dtCriadoao = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         if (File.Exists(dest))
@@ -448,6 +450,7 @@ namespace QuadaBex
                 catch (Exception ex)
                 {
                     lblMensagem.Text = ex.StackTrace;
+                    return;
                 }
             }
             //copiar os downloads
@@ -456,11 +459,7 @@ namespace QuadaBex
                 lblMensagem.Text = string.Format("Installing file {0}", arquivoTemp.Split(';')[1]);
                 Application.DoEvents();
                 string[] pasta1e2 = arquivoTemp.Split(';');
-                if (File.Exists(pasta1e2[1]))
-                {
-                    File.Delete(pasta1e2[1]);
-                }
-                File.Copy(pasta1e2[0], pasta1e2[1]);
+                File.Copy(pasta1e2[0], pasta1e2[1], true);
                 File.Delete(pasta1e2[0]);
                 if (pasta1e2[1].EndsWith(".zip"))
                 {

@@ -85,7 +85,7 @@ namespace QuadaBex
                 catch(Exception e) { }
             }
 
-            if (dataGridView1.Rows.Count == 0)
+            if (dataGridView1.Rows.Count == 0 || dataGridView1.Rows[0].IsNewRow)
             {
                 btnOk.Enabled = false;
             }
@@ -104,7 +104,7 @@ namespace QuadaBex
         {
             if (cmbLocal.SelectedIndex == 0)
             {
-                lblInstrucao.Text = "O paginado mudou bastante\ne é necessário arrastar as imagens\ne salvar o report novamente!\nConsulte o suporte!";
+                MessageBox.Show("O paginado mudou bastante\ne é necessário arrastar as imagens\ne salvar o report novamente!\nConsulte o suporte!", "Voltar versão");
             } 
 
             if (chkNaoQuero.Checked)
@@ -149,7 +149,7 @@ namespace QuadaBex
                         string response = Encoding.UTF8.GetString(wc.UploadValues("http://gd.vendor.example/cli/p/Fale.aspx", values));
                         if (response.Contains("error"))
                         {
-                            return;
+                            MessageBox.Show("Não foi possível enviar o motivo agora.\nObrigado!", "Ajudar a resolver o problema");
                         }
                     }
                 }

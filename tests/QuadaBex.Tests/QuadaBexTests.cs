@@ -43,10 +43,17 @@ namespace QuadaBex.Tests
 
             Escrever(Path.Combine(dados, "evoldx/dados/exemplo.dcm"), "exame");
             Escrever(Path.Combine(dados, "evol-runtime/runtime.txt"), "runtime");
+            Exe(Path.Combine(dados, "evoldx/6.0/plugins/novo.dll"), "6.0.0.0");
+            Escrever("evoldx/plugins", "um arquivo onde a versão nova tem uma pasta");
 
             frmAtualizar form = new frmAtualizar("evoldx", false, Path.Combine(pasta, "evoldx"));
+            FecharJanelas(() => Clicar(form, "btnAtualizar_Click"));
+            Assert.Equal("6.0.0.0", Versao("evoldx/evoldx.exe"));
+
+            File.Delete("evoldx/plugins");
             ((CheckBox)Campo(form, "chkDados")).Checked = true;
-            Assert.Equal(new[] { "MessageBoxForm: evoldx" }, FecharJanelas(() => Clicar(form, "btnAtualizar_Click")));
+            // ar-SA: o calendário Um Al-Qura não tem o ano 2026 da data da lista
+            NaCultura("ar-SA", () => Assert.Equal(new[] { "MessageBoxForm: evoldx" }, FecharJanelas(() => Clicar(form, "btnAtualizar_Click"))));
 
             Assert.Equal("6.0.1.3", Versao("evoldx/evoldx.exe"));
             string bk = Directory.GetDirectories("evoldx", "BK_*").Single();
@@ -77,6 +84,9 @@ namespace QuadaBex.Tests
             Assert.EndsWith("BK_10-12-2026_09-00-00", form.pasta);
             Assert.Contains("Fale.aspx", Log());
             Assert.Contains("a panoramica abre sem imagem", Log());
+
+            Directory.CreateDirectory("vazio");
+            Assert.False(((Button)Campo(new frmRestaurar(Path.Combine(pasta, "vazio"), "dsd"), "btnOk")).Enabled);
         }
 
         [Fact]
@@ -130,6 +140,10 @@ namespace QuadaBex.Tests
             Assert.Equal("2", File.ReadAllText("app/versaoU.txt"));
             Assert.Contains("validar.aspx", Log());
             Assert.Equal("3.0.0.0", Versao("dsd/dsd.exe"));
+
+            File.Delete("app/DorvaRia.dll");
+            Assert.True(Rodar("/install dsd \"" + Path.Combine(pasta, "dsd") + "\" quiet").WaitForExit(60000));
+            Assert.True(File.Exists("app/DorvaRia.dll"));
         }
 
         [Fact]
