@@ -283,7 +283,6 @@ namespace QuadaBex
             foreach (DataRow dr in dtArquivos.Rows)
             {
                 String fName = dr[0]?.ToString() ?? "";
-                subpasta = dr[4]?.ToString() ?? ""; 
                 if (fName.StartsWith(raiz))
                 {
                     bool downloadArq = true;
