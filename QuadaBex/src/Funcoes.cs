@@ -11,9 +11,9 @@ namespace QuadaBex
         
         public static bool isMacOS()
         {
-            int p = (int)Environment.OSVersion.Platform;
+            PlatformID p = Environment.OSVersion.Platform;
             
-            if ((p == 4) || (p == 6) || (p == 128))
+            if ((p == PlatformID.Unix) || (p == PlatformID.MacOSX) || ((int)p == 128))
                 return true;
             return false;
         }

@@ -19,9 +19,9 @@ namespace QuadaBex
         {
             try
             {
-                string sarq = Path.GetDirectoryName(Application.ExecutablePath) + "/DorvaRia.dll";
+                string arqDorvaRia = Path.GetDirectoryName(Application.ExecutablePath) + "/DorvaRia.dll";
                 {
-                    string sargq = Path.GetDirectoryName(Application.ExecutablePath) + "/Ionic.Utils.Zip.dll";
+                    string arqZip = Path.GetDirectoryName(Application.ExecutablePath) + "/Ionic.Utils.Zip.dll";
 
 
                   
@@ -49,22 +49,22 @@ namespace QuadaBex
 
               
 
-                    if ((!System.IO.File.Exists(sarq))||(Convert.ToInt32(sVersaoLocal) < Convert.ToInt32(sVersaoU)))
+                    if ((!System.IO.File.Exists(arqDorvaRia))||(Convert.ToInt32(sVersaoLocal) < Convert.ToInt32(sVersaoU)))
                     {
                         
-                        wc.DownloadFile("http://www.vendor.example/install/diversos/DorvaRia.dll.deploy", sarq + ".bk");
-                        FileVersionInfo fVersaoInstalada = FileVersionInfo.GetVersionInfo(sarq + ".bk");
-                        if (fVersaoInstalada.FileMajorPart > 0)
+                        wc.DownloadFile("http://www.vendor.example/install/diversos/DorvaRia.dll.deploy", arqDorvaRia + ".bk");
+                        FileVersionInfo fVersaoBaixada = FileVersionInfo.GetVersionInfo(arqDorvaRia + ".bk");
+                        if (fVersaoBaixada.FileMajorPart > 0)
                         {
-                            System.IO.File.Copy(sarq + ".bk", sarq, true);
+                            System.IO.File.Copy(arqDorvaRia + ".bk", arqDorvaRia, true);
                             System.IO.File.WriteAllText(Path.GetDirectoryName(Application.ExecutablePath) + "/versaoU.txt", sVersaoU);
                         }
                     }
 
-                    if (!System.IO.File.Exists(sargq))
+                    if (!System.IO.File.Exists(arqZip))
                     {
                         
-                        wc.DownloadFile("http://www.vendor.example/install/diversos/Ionic.Utils.Zip.dll.deploy", sargq);
+                        wc.DownloadFile("http://www.vendor.example/install/diversos/Ionic.Utils.Zip.dll.deploy", arqZip);
 
                     }
                     
@@ -78,7 +78,7 @@ namespace QuadaBex
                 try
                 {
                     WebClient wc1 = new WebClient();
-                    wc1.DownloadString("http://min.vendor.example/install/errorlog.aspx?s=" + (55).ToString() + "&ex=" + Uri.EscapeDataString(er3.ToString() + "\r\n" + Environment.MachineName));
+                    wc1.DownloadString("http://min.vendor.example/install/errorlog.aspx?s=55&ex=" + Uri.EscapeDataString(er3.ToString() + "\r\n" + Environment.MachineName));
                                         
                 }
                 catch (Exception er311) { }

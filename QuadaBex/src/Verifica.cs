@@ -30,7 +30,7 @@ namespace QuadaBex
                 Console.Write(ex.Message);
             }
 
-            string klass = "/?";
+            string modo = "/?";
             string path = Path.GetDirectoryName(Application.ExecutablePath);
             bool isBeta = false;
             bool isAlfa = false;
@@ -46,19 +46,19 @@ namespace QuadaBex
 
             if ((args.Length == 1) || (primParIsDir))
             {
-                string ar1 = "";
+                string arqEncontrado = "";
                 // Order matters: the first file found wins, so an earlier product takes precedence
                 // over later ones in the same folder.
                 string[] ArqsProcurar = "evoldx.exe,evol3d.exe,dsd.exe,3dvd.exe,proseg4.exe,suzuki.exe,fotonx3d.exe,digitals.exe,diagx.exe,planimp5.exe,fotonx01.exe,evoldxviewer.exe,evoldxs.exe,evoldxtech.exe,evolcloud.exe,/bin/fotonweb.dll,/bin/serverodonto.dll".Split(',');
-                foreach (string klas in ArqsProcurar)
+                foreach (string arqProcurado in ArqsProcurar)
                 {
-                    if (File.Exists(path + @"/" + klas))
+                    if (File.Exists(path + @"/" + arqProcurado))
                     {
-                        klass = klas.Replace(".exe", "");
-                        klass = klass.Replace("proseg4", "proseg");
-                        klass = klass.Replace("/bin/fotonweb.dll", "fw");
-                        klass = klass.Replace("/bin/serverodonto.dll", "so");
-                        ar1 = klas;
+                        modo = arqProcurado.Replace(".exe", "");
+                        modo = modo.Replace("proseg4", "proseg");
+                        modo = modo.Replace("/bin/fotonweb.dll", "fw");
+                        modo = modo.Replace("/bin/serverodonto.dll", "so");
+                        arqEncontrado = arqProcurado;
                         break;
                     }
                 }
@@ -66,7 +66,7 @@ namespace QuadaBex
                 // if another product listed earlier was found.
                 if (File.Exists(path + @"/fotonx01.exe"))
                 {
-                    klass = "/fotonx";
+                    modo = "/fotonx";
                 }
 
                 //execucao como gerenciador 
@@ -75,16 +75,16 @@ namespace QuadaBex
                     Application.Run(new frmSelecionar());
                     return;
                 }
-                else if (File.Exists(path + @"/" + ar1))
+                else if (File.Exists(path + @"/" + arqEncontrado))
                 {
                     frmSelecionar.inicializar();
                 }
             }
             else if (args.Length > 1)
-                klass = args[1].ToLower().Replace(".exe", "");
+                modo = args[1].ToLower().Replace(".exe", "");
 
             // "/?" remains when no product file was found and no argument was given.
-            if ((klass == "/?") || (klass == "/downloads"))
+            if ((modo == "/?") || (modo == "/downloads"))
             {
                 Application.Run(new frmSelecionar());
                 return;
@@ -105,13 +105,13 @@ namespace QuadaBex
                 }
             }
 
-            if ((klass == "fw") || (klass == "so"))
+            if ((modo == "fw") || (modo == "so"))
                 isBeta = true;
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            if ((klass.ToLower() == "/wait") || (klass.ToLower() == "/fotonx"))
+            if ((modo.ToLower() == "/wait") || (modo.ToLower() == "/fotonx"))
             {
                 // When autoUpdate returns false, the form is created and a message loop runs with
                 // no main form, so it only ends when something calls Application.Exit.
@@ -120,7 +120,7 @@ namespace QuadaBex
                 new frmSelecionar();
                 Application.Run();
             }
-            else if (klass.ToLower() == "backup")
+            else if (modo.ToLower() == "backup")
             {
                 // Backup with fewer than four arguments falls back to executar(false) instead of
                 // showing usage.
@@ -133,14 +133,14 @@ namespace QuadaBex
                     new QuadaBex.Backup().executar(false);
                 }
             }
-            else if (klass.ToLower() == "restore")
+            else if (modo.ToLower() == "restore")
             {
                 if (args.Length < 4)
                     MessageBox.Show("Use:\r\nQuadaBex restore server:caminhobanco c:\\usr\\backup\\nomeBKP.fbk [pausa]\r\nou:\r\nQuadaBex backup server:caminhobanco c:\\usr\\backup\\nomeBKP.fbk [pausa]\r\nou:\r\nQuadaBex espelhar server:caminhobancoOrigem server:caminhobancoDestino");
                 else
                     new QuadaBex.Backup().restore(args[2], args[3]);
             }
-            else if (klass.ToLower() == "espelhar")
+            else if (modo.ToLower() == "espelhar")
             {
                 if (args.Length < 4)
                     MessageBox.Show("Use:\r\nQuadaBex restore server:caminhobanco c:\\usr\\backup\\nomeBKP.fbk [pausa]\r\nou:\r\nQuadaBex backup server:caminhobanco c:\\usr\\backup\\nomeBKP.fbk [pausa]\r\nou:\r\nQuadaBex espelhar serverOrigem:caminhobancoOrigem serverDestino:caminhobancoDestino");
@@ -148,7 +148,7 @@ namespace QuadaBex
                     new QuadaBex.Backup().espelhar(args[2], args[3]);
 
             }
-            else if (klass.ToLower() == "/install")
+            else if (modo.ToLower() == "/install")
             {
                 // With five arguments the form is only constructed, with no Application.Run. The
                 // fifth argument turns on quiet mode only when it equals "quiet" in any case.
@@ -162,12 +162,12 @@ namespace QuadaBex
                 if (args.Length == 5)
                     new frmAtualizar(args[2], true, args[3], args[4].ToLower() == "quiet", false);
             }
-            else if (klass.ToLower() == "dispara")
+            else if (modo.ToLower() == "dispara")
             {
                 Application.Run(new frmEnviaEmail());
             }
             else
-                Application.Run(new frmAtualizar(klass, isBeta, path, false, isAlfa));
+                Application.Run(new frmAtualizar(modo, isBeta, path, false, isAlfa));
         }
     }
 }

@@ -240,15 +240,15 @@ namespace QuadaBex
             WebClient wc = new WebClient();
             try
             {
-                string testeBeta = "none";
+                string retornoCodigo = "none";
                 if (!Funcoes.isMacOS())
                 {
-                    testeBeta = wc.DownloadString("http://gd.updates.example/cli/p/getData.aspx?maquina=" +  DorvaRia.AtualizaFX.serialMaquina("") + "&diamante=1");
-                    testeBeta = testeBeta.Substring(testeBeta.LastIndexOf(';') + 1);
+                    retornoCodigo = wc.DownloadString("http://gd.updates.example/cli/p/getData.aspx?maquina=" +  DorvaRia.AtualizaFX.serialMaquina("") + "&diamante=1");
+                    retornoCodigo = retornoCodigo.Substring(retornoCodigo.LastIndexOf(';') + 1);
                 }
-                if (testeBeta != "none")
+                if (retornoCodigo != "none")
                 {
-                    codigo = Convert.ToInt32(testeBeta) - 9000;
+                    codigo = Convert.ToInt32(retornoCodigo) - 9000;
                 }
                 string pastaApp ="1";
                 if (chkAlfa.Checked)
@@ -279,7 +279,7 @@ namespace QuadaBex
                 raiz = raiz.Substring(0, raiz.IndexOf('/', 1));
             //escopo para pegar o rows total ..
             int totalRows = 0;
-            int totalLenght = 0;
+            int totalTamanho = 0;
             foreach (DataRow dr in dtArquivos.Rows)
             {
                 String fName = dr[0]?.ToString() ?? "";
@@ -300,7 +300,7 @@ namespace QuadaBex
                     string dest = pasta + caminho.Replace(".deploy", "");
                     if (!dentroDaPasta(pasta, dest))
                         continue;
-                    DateTime dtCriadoao = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+                    DateTime dtCriado = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         if (File.Exists(dest))
@@ -316,7 +316,7 @@ namespace QuadaBex
                             }
                             if (downloadArq == false)
                             {
-                                if (File.GetLastWriteTime(dest) < dtCriadoao)
+                                if (File.GetLastWriteTime(dest) < dtCriado)
                                     downloadArq = true;
                             }
 
@@ -331,7 +331,7 @@ namespace QuadaBex
                         totalRows = totalRows + 1;
                         try
                         {
-                            totalLenght = totalLenght + Convert.ToInt32(dr[1]);
+                            totalTamanho = totalTamanho + Convert.ToInt32(dr[1]);
                         }
                         catch (Exception)
                         {
@@ -365,11 +365,11 @@ namespace QuadaBex
                     else
                         caminho = fName.Substring(fName.IndexOf('/', 1));
                     string dest = pasta + caminho.Replace(".deploy", "");
-                    string dest2 = downloadTemp + caminho.Replace(".deploy", "");
-                    if (!dentroDaPasta(pasta, dest) || !dentroDaPasta(downloadTemp, dest2))
+                    string destTemp = downloadTemp + caminho.Replace(".deploy", "");
+                    if (!dentroDaPasta(pasta, dest) || !dentroDaPasta(downloadTemp, destTemp))
                         continue;
                     Directory.CreateDirectory(pasta + Path.GetDirectoryName(caminho));
-                    DateTime dtCriadoao = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+                    DateTime dtCriado = DateTime.ParseExact(dr[2]?.ToString() ?? "", "dd/MM/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         if (File.Exists(dest))
@@ -388,7 +388,7 @@ namespace QuadaBex
                             {
 
 
-                                if (File.GetLastWriteTime(dest) < dtCriadoao)
+                                if (File.GetLastWriteTime(dest) < dtCriado)
                                     downloadArq = true;
                             }
 
@@ -401,7 +401,7 @@ namespace QuadaBex
 
                     if (downloadArq == true || chkSobrepor.Checked)
                     {
-                        lblMensagem.Text = string.Format("Downloading file {0} of {1}\n{2}\nSize : {3} / {4} kb", i++, totalRows, dr[0], downloadedTotal / 1024, totalLenght / 1024);
+                        lblMensagem.Text = string.Format("Downloading file {0} of {1}\n{2}\nSize : {3} / {4} kb", i++, totalRows, dr[0], downloadedTotal / 1024, totalTamanho / 1024);
                         Application.DoEvents();
                         try
                         {
@@ -416,29 +416,29 @@ namespace QuadaBex
 
                         }
 
-                        Directory.CreateDirectory(Path.GetDirectoryName(dest2));
+                        Directory.CreateDirectory(Path.GetDirectoryName(destTemp));
                         if (appName == "fw" || appName == "so"|| appName== "suporte")
                         {
-                            wc.DownloadFile(site + "/getFile.aspx?f=" + fName + "&app=" + appName + "&cli=" + codigo, dest2);
+                            wc.DownloadFile(site + "/getFile.aspx?f=" + fName + "&app=" + appName + "&cli=" + codigo, destTemp);
                         }
                         else
                         {
-                            wc.DownloadFile(site + appName + subpasta+ fName, dest2);
+                            wc.DownloadFile(site + appName + subpasta+ fName, destTemp);
                         }
                         downloadedTotal = downloadedTotal + Convert.ToInt32( dr[1]);
-                        ltDownload.Add(dest2 + ";" + dest);
-                        File.SetLastWriteTime(dest2, dtCriadoao);
-                        File.SetLastAccessTime(dest2, dtCriadoao);
+                        ltDownload.Add(destTemp + ";" + dest);
+                        File.SetLastWriteTime(destTemp, dtCriado);
+                        File.SetLastAccessTime(destTemp, dtCriado);
 
                         try
                         {
-                            File.SetCreationTime(dest2, dtCriadoao);
+                            File.SetCreationTime(destTemp, dtCriado);
                         }
                         catch (Exception)
                         {
 
                         }
-                        FileInfo fi = new System.IO.FileInfo(dest2);
+                        FileInfo fi = new System.IO.FileInfo(destTemp);
                         if (fi.Length != Convert.ToInt32(dr[1]))
                         {
                             MessageBox.Show("Erro! Arquivo corrompindo!");
@@ -457,13 +457,13 @@ namespace QuadaBex
             {
                 lblMensagem.Text = string.Format("Installing file {0}", arquivoTemp.Split(';')[1]);
                 Application.DoEvents();
-                string[] pasta1e2 = arquivoTemp.Split(';');
-                File.Copy(pasta1e2[0], pasta1e2[1], true);
-                File.Delete(pasta1e2[0]);
-                if (pasta1e2[1].EndsWith(".zip"))
+                string[] caminhos = arquivoTemp.Split(';');
+                File.Copy(caminhos[0], caminhos[1], true);
+                File.Delete(caminhos[0]);
+                if (caminhos[1].EndsWith(".zip"))
                 {
 
-                    using (ZipFile zip = ZipFile.Read(pasta1e2[1]))
+                    using (ZipFile zip = ZipFile.Read(caminhos[1]))
                     {
                         foreach (ZipEntry ze in zip)
                         {
@@ -516,19 +516,19 @@ namespace QuadaBex
                 string xmlRuntime = wc.DownloadString(site + "/getDados.aspx?app=" + app + "&pasta="+pasta);
                 DataSet ds = new DataSet("arqs");
                 ds.ReadXml(XmlReader.Create(new StringReader(xmlRuntime)));
-                string nome1;
-                string nome2;
+                string nomeLocal;
+                string nomeSite;
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     try
                     {
-                        nome2 = dr[0]?.ToString() ?? "";
-                        nome1 = nome2.Replace("/", Path.DirectorySeparatorChar.ToString());
+                        nomeSite = dr[0]?.ToString() ?? "";
+                        nomeLocal = nomeSite.Replace("/", Path.DirectorySeparatorChar.ToString());
 
-                        if (!dentroDaPasta(destino, destino + nome1.Replace(".deploy", "")))
+                        if (!dentroDaPasta(destino, destino + nomeLocal.Replace(".deploy", "")))
                             continue;
-                        Directory.CreateDirectory(Path.GetDirectoryName(destino + nome1));
-                        if (File.Exists(destino + nome1.Replace(".deploy", "")) == false || chkSobrepor.Checked == true)
+                        Directory.CreateDirectory(Path.GetDirectoryName(destino + nomeLocal));
+                        if (File.Exists(destino + nomeLocal.Replace(".deploy", "")) == false || chkSobrepor.Checked == true)
                         {
                             if (lblMensagem != null)
                             {
@@ -539,18 +539,18 @@ namespace QuadaBex
                                 }
                                 else
                                 {
-                                    lblMensagem.Text = "Downloading " + nome2 + "...";
+                                    lblMensagem.Text = "Downloading " + nomeSite + "...";
                                 }
                                 Application.DoEvents();
                             }
 
-                            string dest = destino + nome1.Replace(".deploy", "");
-                            string dest2 = site + "/" + app + "/dados" + nome2;
+                            string dest = destino + nomeLocal.Replace(".deploy", "");
+                            string url = site + "/" + app + "/dados" + nomeSite;
                             if (app == "evol-runtime")
                             {
-                                dest2 = site + "/" + app + "/" + nome2;
+                                url = site + "/" + app + "/" + nomeSite;
                             }
-                            wc.DownloadFile(dest2, dest);
+                            wc.DownloadFile(url, dest);
                             if (dest.EndsWith(".zip"))
                             {
 
@@ -610,14 +610,14 @@ namespace QuadaBex
         {
             Version v1 = new Version(versao);
             Version v2 = new Version(fversao);
-            int checaVesao = v1.CompareTo(v2);
+            int resultado = v1.CompareTo(v2);
 
-            if (checaVesao > 0)
+            if (resultado > 0)
             {
                 // v1 é maior que v2
                 return false;
             }
-            if (checaVesao < 0)
+            if (resultado < 0)
             {
                 //v2 é maior que v1
                 return true;
@@ -686,8 +686,8 @@ namespace QuadaBex
                 {
                     foreach (string f in Directory.GetFiles(fr.pasta, "*.*"))
                     {
-                        string ftemp = System.IO.Path.GetFileName(f);
-                        File.Copy(f, pastaExe + "/" + ftemp, true);
+                        string nomeArq = System.IO.Path.GetFileName(f);
+                        File.Copy(f, pastaExe + "/" + nomeArq, true);
                     }
                     MessageBox.Show("Version of folder " + fr.pasta + " restored");
 

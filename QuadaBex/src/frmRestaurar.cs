@@ -28,17 +28,17 @@ namespace QuadaBex
             {
                 try
                 {
-                    object[] t = new object[3];
-                    t[0] = sDir;
+                    object[] linha = new object[3];
+                    linha[0] = sDir;
                     int nInicio = sDir.LastIndexOf("BK");
-                    DateTime dd = DateTime.ParseExact(sDir.Substring(nInicio + 3), "dd-MM-yyyy_HH-mm-ss", null);
-                    t[1] = dd;
+                    DateTime data = DateTime.ParseExact(sDir.Substring(nInicio + 3), "dd-MM-yyyy_HH-mm-ss", null);
+                    linha[1] = data;
                     string arqV = sDir + "/"+app + ".exe";
 
                     if (File.Exists(arqV))
                     {
                        FileVersionInfo v1 = FileVersionInfo.GetVersionInfo(arqV);
-                        t[2] = v1.FileVersion;
+                        linha[2] = v1.FileVersion;
                         try
                         {
                             if (app.ToLower() == "evoldx")
@@ -80,7 +80,7 @@ namespace QuadaBex
                         }
                         catch (Exception) { }
                     }
-                    dataGridView1.Rows.Add(t);
+                    dataGridView1.Rows.Add(linha);
                 }
                 catch(Exception e) { }
             }
@@ -137,7 +137,7 @@ namespace QuadaBex
                         values["r"] = "post";
                         values["lg"] = Environment.MachineName + "-" + Environment.UserName + " ";
                         values["md"] = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString() + ".n " + AtualizaFX.getAssemblyDirectory().Replace(":","").Replace("\\","_").Replace("/","_");
-                        values["s"] = (64).ToString();
+                        values["s"] = "64";
                         values["motivo"] = cmbLocal.Text + "\n" + txtMotivo.Text;
                         values["sai"] = "1";
                         values["dt"] = DateTime.Now.ToString("dd-MM-yyyy");
