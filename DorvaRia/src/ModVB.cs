@@ -150,7 +150,6 @@ public class ModVB
         int numeroArquivo = 0;
         this.Registro = new tpDadosRegistro();
         MiscTORTEZA dados = new MiscTORTEZA();
-        new object();
         numeroArquivo = FileSystem.FreeFile();
         FileSystem.FileOpen(numeroArquivo, arquivo, OpenMode.Binary, OpenAccess.Default, OpenShare.Default, -1);
         FileSystem.Seek(numeroArquivo, 4L);

@@ -21,8 +21,8 @@ namespace DorvaRia
         }
         public static string versaoToStringSF(FileVersionInfo versionInfo)
         {
-            return ((string)(versionInfo.FileMajorPart.ToString() + "." + versionInfo.FileMinorPart.ToString()
-            + "." + versionInfo.FileBuildPart.ToString() + "." + versionInfo.FilePrivatePart.ToString()));
+            return versionInfo.FileMajorPart.ToString() + "." + versionInfo.FileMinorPart.ToString()
+            + "." + versionInfo.FileBuildPart.ToString() + "." + versionInfo.FilePrivatePart.ToString();
         }
 
         public static bool checaVersao(string versao, string fversao)
@@ -100,9 +100,9 @@ namespace DorvaRia
             try
             {
                 QuadaBex.IniFile iniCefx = new QuadaBex.IniFile("c:/torteza/cefx/configuracoes.ini");
-                ModVB ModVBlocal = new ModVB();
-                ModVBlocal.AbreMisc(iniCefx.LerString("Cef X", "CaminhoDados", "c:/torteza/dados/") + "/misc.torteza", "CHAVE_CLIENTE_PLACEHOLDER");
-                clinica = clinica + "-" + ModVBlocal.Registro.RazaoSocial + "-";
+                ModVB modVB = new ModVB();
+                modVB.AbreMisc(iniCefx.LerString("Cef X", "CaminhoDados", "c:/torteza/dados/") + "/misc.torteza", "CHAVE_CLIENTE_PLACEHOLDER");
+                clinica = clinica + "-" + modVB.Registro.RazaoSocial + "-";
             }
             catch (Exception)
             {
@@ -172,8 +172,7 @@ namespace DorvaRia
                     parameters.Add("dt", String.Format(@"{0:dd-MM-yyyy}", DateTime.Now));
                     parameters.Add("sv", sistema + DateTime.Now.Day ?? "");
                     parameters.Add("uid", UUIDMaquinaComHD(""));
-                    byte[] responseBytes = client.UploadValues("http://logs.example/install/errorlog.aspx", parameters);
-                    string ret = Encoding.UTF8.GetString(responseBytes);
+                    client.UploadValues("http://logs.example/install/errorlog.aspx", parameters);
                 }
             }
             catch (Exception)
@@ -201,32 +200,31 @@ namespace DorvaRia
             return false;
         }
 
-        private static void atualizarCondicao(string nome, string caminhoexe, string pastaDestino, int versaoMajor, int versaoMinor, int construida, int privada)
+        private static void atualizarCondicao(string nome, string caminhoExe, string pastaDestino, int versaoMajor, int versaoMinor, int construida, int privada)
         {
             try
             {
-                string semanaFile = string.Format(@"c:/torteza/{0}{1}{2}.fix", nome, versaoMajor, versaoMinor);
-                if (!File.Exists(semanaFile))
+                string arqFix = string.Format(@"c:/torteza/{0}{1}{2}.fix", nome, versaoMajor, versaoMinor);
+                if (!File.Exists(arqFix))
                 {
-                    File.WriteAllText(semanaFile, "atualizado");
-                    string caminhoExe = caminhoexe;
+                    File.WriteAllText(arqFix, "atualizado");
                     if (File.Exists(caminhoExe))
                     {
                         FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(caminhoExe);
-                        bool resteAtualizar = versionInfo.FileMajorPart < versaoMajor;
-                        if (!resteAtualizar)
+                        bool precisaAtualizar = versionInfo.FileMajorPart < versaoMajor;
+                        if (!precisaAtualizar)
                         {
-                            resteAtualizar = (versionInfo.FileMajorPart == versaoMajor) && (versionInfo.FileMinorPart < versaoMinor);
+                            precisaAtualizar = (versionInfo.FileMajorPart == versaoMajor) && (versionInfo.FileMinorPart < versaoMinor);
                         }
-                        if (!resteAtualizar)
+                        if (!precisaAtualizar)
                         {
-                            resteAtualizar = ((versionInfo.FileMajorPart == versaoMajor) && (versionInfo.FileMinorPart == versaoMinor)) && ((versionInfo.FileBuildPart < construida) || ((versionInfo.FileBuildPart == construida) && (versionInfo.FilePrivatePart <= privada)));
+                            precisaAtualizar = ((versionInfo.FileMajorPart == versaoMajor) && (versionInfo.FileMinorPart == versaoMinor)) && ((versionInfo.FileBuildPart < construida) || ((versionInfo.FileBuildPart == construida) && (versionInfo.FilePrivatePart <= privada)));
                         }
-                        if ((caminhoexe.ToLower().Contains(@"cefx.exe") & resteAtualizar) && ((versionInfo.FileMajorPart != 4) || (versionInfo.FileMinorPart != 8)))
+                        if ((caminhoExe.ToLower().Contains(@"cefx.exe") && precisaAtualizar) && ((versionInfo.FileMajorPart != 4) || (versionInfo.FileMinorPart != 8)))
                         {
-                            resteAtualizar = false;
+                            precisaAtualizar = false;
                         }
-                        if (resteAtualizar)
+                        if (precisaAtualizar)
                         {
                             Baixador baixador;
                             if (nome == "fw")
@@ -342,9 +340,8 @@ namespace DorvaRia
             string returnValue = string.Empty;
             ManagementClass mc = new ManagementClass("Win32_ComputerSystemProduct");
             ManagementObjectCollection moc = mc.GetInstances();
-            foreach (ManagementBaseObject managementBaseObject in moc)
+            foreach (ManagementObject mo in moc)
             {
-                ManagementObject mo = (ManagementObject)managementBaseObject;
                 returnValue = mo.Properties["UUID"].Value.ToString();
                 break;
             }
@@ -388,22 +385,22 @@ namespace DorvaRia
             try
             {
                 WebClient client = new WebClient();
-                QuadaBex.IniFile iniCefx = new QuadaBex.IniFile(@"c:/inetpub/fotonweb/servico.ini");
+                QuadaBex.IniFile iniServico = new QuadaBex.IniFile(@"c:/inetpub/fotonweb/servico.ini");
                 try
                 {
-                    double versaoAtual = iniCefx.LerDuplo("Config", "Versao", 1D);
+                    double versaoAtual = iniServico.LerDuplo("Config", "Versao", 1D);
                     double versaoNova = Convert.ToDouble(client.DownloadString(@"http://downloads.example/install/fotonwebwf/versaofw.txt?x=" + DateTime.Now.ToString("HHmmss")).Replace(".", ","), new System.Globalization.CultureInfo("pt-BR"));
                     if (versaoNova > versaoAtual)
                     {
-                        iniCefx.SalvaString("Config", "ForceUpdate", "S");
-                        iniCefx.salvaDuplo("Config", "Versao", versaoNova);
+                        iniServico.SalvaString("Config", "ForceUpdate", "S");
+                        iniServico.salvaDuplo("Config", "Versao", versaoNova);
                     }
                 }
                 catch (Exception exception)
                 {
                     try
                     {
-                        iniCefx.SalvaString("Erro", "Versao", exception.Message);
+                        iniServico.SalvaString("Erro", "Versao", exception.Message);
                     }
                     catch (Exception)
                     {
@@ -457,8 +454,8 @@ namespace DorvaRia
         {
             if (Directory.Exists(pastaApp))
             {
-                QuadaBex.IniFile iniCefx = new QuadaBex.IniFile(pastaApp + @"/servico.ini");
-                if ((iniCefx.LerString("Config", "ForceUpdate", "N") == "S") || verificaAtualizacaoObrigatoria(app, pastaApp))
+                QuadaBex.IniFile iniServico = new QuadaBex.IniFile(pastaApp + @"/servico.ini");
+                if ((iniServico.LerString("Config", "ForceUpdate", "N") == "S") || verificaAtualizacaoObrigatoria(app, pastaApp))
                 {
                     try
                     {
@@ -470,8 +467,8 @@ namespace DorvaRia
                                 baixador.baixar(atualizar, pastaApp + @"/");
                             }
                         }
-                        iniCefx.salvaDataHoraBrasil("Config", "UltimaAtualizacao", DateTime.Now);
-                        iniCefx.salvaDataHoraBrasil("Config", "ProximaAtualizacao", DateTime.Now.AddMonths(1));
+                        iniServico.salvaDataHoraBrasil("Config", "UltimaAtualizacao", DateTime.Now);
+                        iniServico.salvaDataHoraBrasil("Config", "ProximaAtualizacao", DateTime.Now.AddMonths(1));
                         if (app == "fw")
                         {
                             atualizaWebConfig();
@@ -481,7 +478,7 @@ namespace DorvaRia
                     {
                         try
                         {
-                            iniCefx.SalvaString("Erro", "Baixando", exception.Message);
+                            iniServico.SalvaString("Erro", "Baixando", exception.Message);
                         }
                         catch (Exception)
                         {
@@ -492,32 +489,32 @@ namespace DorvaRia
                 {
                     try
                     {
-                        DateTime minDate = new DateTime(0x7d0, 1, 1);
+                        DateTime proximaSMS = new DateTime(2000, 1, 1);
                         try
                         {
-                            minDate = iniCefx.LerDataHoraBrasil("Config", "ProximaSMS", new DateTime(0x7d0, 1, 1));
+                            proximaSMS = iniServico.LerDataHoraBrasil("Config", "ProximaSMS", new DateTime(2000, 1, 1));
                         }
                         catch (Exception)
                         {
                         }
-                        if (minDate.Year == 0x7d0)
+                        if (proximaSMS.Year == 2000)
                         {
-                            minDate = DateTime.Now.Date.AddDays(1.0).AddHours(16.0).AddMinutes((double)DateTime.Now.Minute);
-                            iniCefx.salvaDataHoraBrasil("Config", "ProximaSMS", minDate);
+                            proximaSMS = DateTime.Now.Date.AddDays(1.0).AddHours(16.0).AddMinutes(DateTime.Now.Minute);
+                            iniServico.salvaDataHoraBrasil("Config", "ProximaSMS", proximaSMS);
                         }
-                        if (minDate < DateTime.Now)
+                        if (proximaSMS < DateTime.Now)
                         {
                             new WebClient().DownloadString(@"http://localhost:8089/p/enviasmsagenda.ashx");
                             if (DateTime.Now.Hour < 12)
                             {
-                                minDate = DateTime.Now.Date.AddHours(16.0).AddMinutes((double)DateTime.Now.Minute);
+                                proximaSMS = DateTime.Now.Date.AddHours(16.0).AddMinutes(DateTime.Now.Minute);
                             }
                             else
                             {
-                                while (minDate < DateTime.Now)
-                                    minDate = minDate.AddDays(1.0);
+                                while (proximaSMS < DateTime.Now)
+                                    proximaSMS = proximaSMS.AddDays(1.0);
                             }
-                            iniCefx.salvaDataHoraBrasil("Config", "ProximaSMS", minDate);
+                            iniServico.salvaDataHoraBrasil("Config", "ProximaSMS", proximaSMS);
                         }
                     }
                     catch (Exception)
@@ -525,39 +522,39 @@ namespace DorvaRia
                     }
                     try
                     {
-                        bool flag = false;
-                        string str = File.ReadAllText(@"c:/inetpub/serverodonto/web.config");
-                        if (str.Contains("USUARIO_PLACEHOLDER"))
+                        bool alterado = false;
+                        string webConfig = File.ReadAllText(@"c:/inetpub/serverodonto/web.config");
+                        if (webConfig.Contains("USUARIO_PLACEHOLDER"))
                         {
-                            str = str.Replace("USUARIO_PLACEHOLDER", "");
-                            flag = true;
+                            webConfig = webConfig.Replace("USUARIO_PLACEHOLDER", "");
+                            alterado = true;
                         }
-                        if (str.Contains("SENHA_PLACEHOLDER"))
+                        if (webConfig.Contains("SENHA_PLACEHOLDER"))
                         {
-                            str = str.Replace("SENHA_PLACEHOLDER", "");
-                            flag = true;
+                            webConfig = webConfig.Replace("SENHA_PLACEHOLDER", "");
+                            alterado = true;
                         }
-                        if (str.Contains("USUARIO_PLACEHOLDER"))
+                        if (webConfig.Contains("USUARIO_PLACEHOLDER"))
                         {
-                            str = str.Replace("USUARIO_PLACEHOLDER", "");
-                            flag = true;
+                            webConfig = webConfig.Replace("USUARIO_PLACEHOLDER", "");
+                            alterado = true;
                         }
-                        if (str.Contains("SENHA_PLACEHOLDER"))
+                        if (webConfig.Contains("SENHA_PLACEHOLDER"))
                         {
-                            str = str.Replace("SENHA_PLACEHOLDER", "");
-                            flag = true;
+                            webConfig = webConfig.Replace("SENHA_PLACEHOLDER", "");
+                            alterado = true;
                         }
-                        if (flag)
+                        if (alterado)
                         {
-                            File.WriteAllText(@"c:/inetpub/serverodonto/web.config", str);
+                            File.WriteAllText(@"c:/inetpub/serverodonto/web.config", webConfig);
                         }
                     }
                     catch (Exception)
                     {
                     }
                 }
-                iniCefx.SalvaString("Config", "ForceUpdate", "N");
-                iniCefx.salvaDataHoraBrasil("Config", "UltimaVerificacao", DateTime.Now);
+                iniServico.SalvaString("Config", "ForceUpdate", "N");
+                iniServico.salvaDataHoraBrasil("Config", "UltimaVerificacao", DateTime.Now);
             }
         }
 
@@ -569,7 +566,7 @@ namespace DorvaRia
                 baixar27(f);
                 return;
             }
-            FileInfo fileInfo = new FileInfo("c:/torteza/FotonX27.exe");
+            FileInfo fileInfo = new FileInfo(f);
             if (fileInfo.LastWriteTime < DateTime.Now.AddDays(-15))
             {
                 baixar27(f);
@@ -596,9 +593,9 @@ namespace DorvaRia
             string top = texto.Substring(0, (texto.IndexOf("<appsettings>", StringComparison.OrdinalIgnoreCase) - 1));
             int ini = arqPrincipal.IndexOf("<appsettings>", StringComparison.OrdinalIgnoreCase);
             int fim = arqPrincipal.IndexOf("</appsettings>", StringComparison.OrdinalIgnoreCase);
-            string app = arqPrincipal.Substring(ini, fim - ini);
+            string appSettings = arqPrincipal.Substring(ini, fim - ini);
             string end = texto.Substring(texto.IndexOf("</appsettings>", StringComparison.OrdinalIgnoreCase));
-            File.WriteAllText(@"c:/inetpub/fotonweb/web.config", (top + app) + end);
+            File.WriteAllText(@"c:/inetpub/fotonweb/web.config", top + appSettings + end);
         }
     }
 }
